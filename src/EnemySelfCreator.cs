@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class EnemySelfCreator : MonoBehaviour{
+
+	public EnemyEnums.Name dinosaurName;
+	public bool moveDownStart;
+	public bool moveUpOnStart;
+	public  float position;
+	public EnemyEnums.States StartingStance;
+	public bool useCustomValue;
+
+	private EnemyController enemyController;
+	public EnemyWave enemyWave;
+	public bool isOnGroundActive;
+	
+	void Start () { 
+		//split the position for each enemy.
+		if (!useCustomValue){
+			if (moveDownStart){
+				position=11f;
+			}else if (moveUpOnStart){
+				position=-13f;
+			}else{
+				position=gameObject.transform.position.y;
+			}
+		}else{
+			position=gameObject.transform.position.y;
+		}
+		
+		GameObject enemy = null;
+		enemy = instantiateEnemy(gameObject);
+		enemyController = enemy.GetComponent<EnemyController>();
+		// The wave and its controller are linked before the flags below are set; those flags are
+		// read only after this Start returns.
+		enemyWave.addEnemy(enemy);
+		enemyController.enemyWave=enemyWave;
+	
+		if (GetComponent<Renderer>()){
+			GetComponent<Renderer>().enabled=false;
+		}
+		enemyController.moveDownStart=moveDownStart;
+		enemyController.moveUpOnStart=moveUpOnStart;
+		enemyController.isOnGroundActive=isOnGroundActive;
+	}
+
+
+	public GameObject instantiateEnemy(GameObject Position)
+	{
+		if (!Position)
+			return null;
+		// This moves the marker itself to the spawn height before instantiating at its position.
+		Position.transform.position= new Vector3(Position.transform.position.x,
+        	                             		 position,
+			                                 Position.transform.position.z);
+		GameObject enemyP= null;
+		string characterString = dinosaurName.ToString();
+		// The prefab must sit in a Resources folder under the exact name of the enum value.
+		enemyP = (GameObject)Instantiate(Resources.Load(characterString),Position.transform.position,Position.transform.rotation);
+		enemyController = enemyP.GetComponent<EnemyController>();
+		enemyP.GetComponent<EnemyController>().State=StartingStance;
+		enemyP.GetComponent<EnemyController>().name=dinosaurName;
+		return enemyP;
+	}
+}
