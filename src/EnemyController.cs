@@ -287,11 +287,11 @@ public class EnemyController : MonoBehaviour{
 	}
 
 	public void PlayCeilingAnimation(){
-
+		AnimController.doFallDown(animationSpeed);
 	}
 
 	public void PlayApearGroundAnimation(){
-
+		AnimController.doFromGround(animationSpeed);
 	}
 	void OnCollisionEnter(Collision other){
 		// Landing on the floor ends the fall, plays the landing animation, re-enables the agent
@@ -419,15 +419,15 @@ public class EnemyController : MonoBehaviour{
 	
 	public void setDamage(){
 		float damageIndex=1f;
-		// Missions 1 to 5 use index 2, 6 to 9 use 2.5, and 11 to 19 use 3; mission 10 and 20 and
-		// above fall to 2. For example, mission 12 gives damage 4 * 3 = 12.
+		// Missions 1 to 5 use index 2, 6 to 9 use 2.5, 10 to 19 use 3, and 20 and above use 2.
+		// For example, mission 12 gives damage 4 * 3 = 12.
 		if (UserPrefs.currentMissionNo<=5){
 			damageIndex=2f;
 		}
 		else if (UserPrefs.currentMissionNo>5 && UserPrefs.currentMissionNo<10){
 			damageIndex=2.5f;
 		}
-		else if (UserPrefs.currentMissionNo>10 && UserPrefs.currentMissionNo<20){
+		else if (UserPrefs.currentMissionNo>=10 && UserPrefs.currentMissionNo<20){
 			damageIndex=3.0f;
 		}
 		else{
@@ -555,10 +555,24 @@ public class EnemyController : MonoBehaviour{
 
 	}
 
-	public void isInBulletAlertRange(){
+	/// <summary>
+	/// Invoked by name 3 s after the last bullet's hit: plays the held-back death and completes the
+	/// mission.
+	/// </summary>
+	void endMission(){
+		GetComponent<BulletHit>().LastDeath();
+		GameObject.Find("MissionManager").GetComponent<MissionManager>().waitBeforeCompleteMission();
+	}
 
+	public void isInBulletAlertRange(){
+		if (Vector3.Distance(modeController.getActivePlayer().transform.position,transform.position)<=bulletAlertRange && State!=EnemyEnums.States.ATTACK){
+			triggerBulletAttack();
+		}
 	}
 	public void EscapeEnemy(){
+		if (!isDead && State!=EnemyEnums.States.ESCAPE){
+			setState(EnemyEnums.States.ESCAPE);
+		}
 	}
 
 	public void getHit(RaycastHit hit_, float damage, Ray ray_){
@@ -599,11 +613,11 @@ public class EnemyController : MonoBehaviour{
 		}
 		else if (hit_.collider.transform.CompareTag("RLeg")){		
 			hitPoint=boneTags[2];
-
+			gameObject.GetComponent<BulletHit>().isLeg=true;
 		}
 		else if (hit_.collider.transform.CompareTag("LLeg")){		
 			hitPoint=boneTags[3];
-
+			gameObject.GetComponent<BulletHit>().isLeg=true;
 		}
 		else{
 			hitPoint=boneTags[1];

@@ -831,7 +831,7 @@ public static bool isGameOver=false;
 
                 lastTime = System.DateTime.FromBinary(temp);
                 System.TimeSpan span = currentTime.Subtract(lastTime);
-                if (span.Minutes >= 5)
+                if (span.TotalMinutes >= 5)
                 {
                     return true;
                 }

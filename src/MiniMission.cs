@@ -248,14 +248,11 @@ public class MiniMission : MonoBehaviour {
 			remainingWaves = enemyWaveList.Count;
 		}
 	}
-	/// <summary>
-	/// The door opens at once; the wait comes after it and delays nothing.
-	/// </summary>
 	IEnumerator openDoor_BossLevel(int id) 
 	{
 	
-		doorManager.OpenDoor (id);
 		yield return new WaitForSeconds(enemyWaveList[1].timeToOpenDoor);
+		doorManager.OpenDoor (id);
 	}
 
 	public bool isMissionCleard()
