@@ -45,7 +45,7 @@ public static class Scene
 
 	/// <summary>
 	/// A fresh scene with fresh player prefs, blank sound clips, the GameManager and the MenuManager
-	/// with its HUD widgets.
+	/// with its HUD widgets (the blood and head shot sprites hidden).
 	/// </summary>
 	public static MenuManager Shell()
 	{
@@ -64,6 +64,8 @@ public static class Scene
 			menu.bloodSprites = new UISprite[] { Child<UISprite>(menu.gameObject, "BloodLeft", Vector3.zero), Child<UISprite>(menu.gameObject, "BloodRight", Vector3.zero) };
 			menu.headShotSprite = Child<UISprite>(menu.gameObject, "HeadShot", Vector3.zero);
 			menu.controls = Child<Transform>(menu.gameObject, "Controls", Vector3.zero).gameObject;
+			menu.deactivateBloodSprites();
+			menu.headShotSprite.enabled = false;
 		});
 	}
 

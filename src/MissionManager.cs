@@ -82,7 +82,8 @@ public class MissionManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Completes the level once: a level whose complete menu is up is left alone.
+	/// Completes the level once: a level whose complete menu is up (MenuManager.SwitchMenu sets the
+	/// flag as it opens) is left alone.
 	/// </summary>
 	private IEnumerator completeMission(float delay)
 	{
@@ -92,7 +93,6 @@ public class MissionManager : MonoBehaviour {
 			yield break;
 		}
 		GameManager.Instance.ChangeState(GameManager.SoundState.LEVELSUCCESSSOUND, GameManager.GameState.LEVELCOMPLETE);
-		ModeController.levelCompleteMenu = true;
 		SingeltonBase<PlayerDataController>.Instance.playerData.setPlayerCash(currentMission.CashToEarn);
 		UserPrefs.experiencePoints += currentMission.missionInfo.xpToEarn;
 		PlayerDataController.Instance.Save();
