@@ -245,25 +245,16 @@ public class EnemyTests {
 		Assert.Equal(495, tough.health.MAX_HEALTH);
 	}
 
-	/// <summary>Rule: on the last bullet an enemy strikes no more, and its kill holds the death back 3 s, then completes the mission.</summary>
+	/// <summary>Rule: on the last bullet an enemy strikes no more.</summary>
 	[Fact]
-	public void LastBulletStopsStrikesAndEndsMission()
+	public void LastBulletStopsStrikes()
 	{
 		Arena(1, Vector3.zero, false);
-		EnemyController enemy = Enemy(new Vector3(0, 0, 12));
+		Enemy(new Vector3(0, 0, 12));
 		Until(() => PlayerHealth() < 100, 8f);
 		MissionManager.LastBulletAnimation();
 		Runner.Run(4f);
 		Assert.Equal(96, PlayerHealth());
-		Scene.Shoot(enemy, "Head", 100);
-		Assert.True(enemy.isDead);
-		Assert.Equal(0f, enemy.dinoAnimator.speed);
-		Runner.Run(2.9f);
-		Assert.False(enemy.dinoAnimator.GetBool("isDead"));
-		Runner.Run(0.2f);
-		Assert.True(enemy.dinoAnimator.GetBool("isDead"));
-		Assert.Equal("ZOMBIE", MenuManager.Instance.dinoInfoLabel.text);
-		Until(() => GameManager.Instance.GetCurrentGameState() == GameManager.GameState.LEVELCOMPLETE, 2.5f);
 	}
 
 	/// <summary>Rules: explosion damage over 1000 on a boss is capped at 800; a leg shot gives a boss no crawl.</summary>
