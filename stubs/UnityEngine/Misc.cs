@@ -12,7 +12,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 	}
 
@@ -107,7 +106,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Prefs[key] = value;
 		public static void SetFloat(string key, float value) => Prefs[key] = value;
 		public static void SetString(string key, string value) => Prefs[key] = value;
-		public static bool HasKey(string key) => Prefs.ContainsKey(key);
 		public static void DeleteAll() => Prefs.Clear();
 
 		public static void Save()
@@ -172,17 +170,10 @@ namespace UnityEngine
 	/// <summary>Plays nothing; keeps every clip it was asked to play in played.</summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool mute;
 		public List<AudioClip> played = new List<AudioClip>();
 
 		public void PlayOneShot(AudioClip clip)
-		{
-			if (clip != null)
-				played.Add(clip);
-		}
-
-		public void Play()
 		{
 			if (clip != null)
 				played.Add(clip);
@@ -202,8 +193,6 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer { }
 
-	public class MeshRenderer : Renderer { }
-
 	public class TextMesh : Component
 	{
 		public string text = "";
@@ -215,9 +204,7 @@ namespace UnityEngine
 		public float speed = 3.5f;
 		public float angularSpeed = 120f;
 		Vector3 target;
-		public Vector3 destination { get { return target; } set { SetDestination(value); } }
 		public bool hasPath { get; private set; }
-		public float remainingDistance => hasPath ? Flat(destination - transform.position).magnitude : 0f;
 
 		public bool SetDestination(Vector3 target)
 		{
@@ -230,7 +217,7 @@ namespace UnityEngine
 
 		internal void Move()
 		{
-			Vector3 from = transform.position, to = new Vector3(destination.x, from.y, destination.z);
+			Vector3 from = transform.position, to = new Vector3(target.x, from.y, target.z);
 			Vector3 next = Vector3.MoveTowards(from, to, speed * Time.deltaTime);
 			if (next != from)
 				transform.rotation = Quaternion.LookRotation(next - from);
@@ -238,8 +225,6 @@ namespace UnityEngine
 			if (next == to)
 				hasPath = false;
 		}
-
-		static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0f, v.z);
 	}
 }
 

@@ -212,12 +212,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
 		/// <summary>This object's and its descendants' components, skipping inactive objects.</summary>
 		public T[] GetComponentsInChildren<T>()
 		{
@@ -326,7 +320,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type type) => go.GetComponent(type);
 		public Component GetComponent(string type) => go.GetComponent(type);
-		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -381,10 +374,6 @@ namespace UnityEngine
 			}
 			Runner.invokes.Add(new Runner.Timed { owner = this, method = m, time = Runner.now + time, seq = Runner.seq++ });
 		}
-
-		public void CancelInvoke() => Runner.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
-
-		public bool IsInvoking(string methodName) => Runner.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method.Name == methodName);
 
 		/// <summary>Runs the routine at once up to its first yield, then the Runner resumes it.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -472,8 +461,4 @@ namespace UnityEngine
 	/// <summary>Marks a field hidden in the editor; no effect here.</summary>
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
-
-	/// <summary>Marks a private field as saved with the scene; no effect here.</summary>
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

@@ -28,8 +28,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		/// <summary>Setting it keeps the world position and rotation.</summary>
 		public Transform parent { get { return par; } set { SetParent(value); } }
@@ -45,7 +43,6 @@ namespace UnityEngine
 			rotation = r;
 		}
 
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 
 		/// <summary>The child of that name; "a/b" walks down.</summary>
