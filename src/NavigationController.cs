@@ -2,11 +2,21 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Points the navigation arrow at the current checkpoint while enabled.
+/// Points the navigation arrow at the current checkpoint while enabled; the arrow is shown only then.
 /// </summary>
 public class NavigationController : MonoBehaviour {
 	public Transform currentCheckPoint;
 	public GameObject arrow;
+
+	void OnEnable()
+	{
+		arrow.SetActive(true);
+	}
+
+	void OnDisable()
+	{
+		arrow.SetActive(false);
+	}
 
 	void Update()
 	{

@@ -45,7 +45,8 @@ public class MissionTests
 
 	static GameManager.GameState State => GameManager.Instance.GetCurrentGameState();
 
-	/// Job 1: entering a live area opens its doors, brings its first wave in chunks, shows its dialogue and turns the arrow off.
+	/// Job 1: entering a live area opens its doors, brings its first wave in chunks, shows its dialogue and hides the arrow
+	/// until the cleared area points it at the next one.
 	[Fact]
 	public void EnteringAreaOpensDoorsAndBringsFirstWave()
 	{
@@ -57,6 +58,7 @@ public class MissionTests
 		Assert.True(Open(1) && Open(3) && !Open(2));
 		Assert.Equal(2, Played(GameManager.SoundState.DOOR_OPEN));
 		Assert.False(navigation.enabled);
+		Assert.False(navigation.arrow.activeSelf);
 		Assert.Null(navigation.currentCheckPoint);
 		Assert.Equal(0, Active(wave));
 		Runner.Run(1f);
@@ -67,6 +69,11 @@ public class MissionTests
 		Assert.Equal(2, Active(wave));
 		Runner.Run(0.2f);
 		Assert.Equal(3, Active(wave));
+		Assert.False(navigation.arrow.activeSelf);
+		foreach (GameObject enemy in wave.enemyVisibleList.ToArray())
+			Hit(enemy);
+		Runner.Run(1.6f);
+		Assert.True(navigation.arrow.activeSelf);
 	}
 
 	/// Job 2: when a wave's last enemy dies the next wave comes, and its door opens after its timeToOpenDoor.

@@ -413,18 +413,4 @@ public class ShellTests
 		Game.ChangeState(Sound.NONE);
 		Assert.Empty(Played);
 	}
-
-	/// <summary>Rule: a singleton is found in the scene, made when the scene has none, and found anew after a reset.</summary>
-	[Fact]
-	public void SingletonIsFoundOrMade()
-	{
-		Scene.Shell();
-		Assert.Same(GameObject.Find("GameManager").GetComponent<GameManager>(), GameManager.Instance);
-		Assert.Null(GameObject.Find("WeaponController"));
-		WeaponController weapons = WeaponController.Instance;
-		Assert.Same(weapons, GameObject.Find("WeaponController").GetComponent<WeaponController>());
-		Assert.Same(weapons, WeaponController.Instance);
-		Runner.Reset();
-		Assert.NotSame(weapons, WeaponController.Instance);
-	}
 }

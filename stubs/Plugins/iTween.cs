@@ -22,14 +22,15 @@ public class iTween : MonoBehaviour {
 	}//	END Hash.
 
 	/// <summary>
-	/// Turns target to face "looktarget". A new LookTo on the same object replaces the running one.
+	/// Turns target to face "looktarget". A new LookTo on the same object replaces the running one;
+	/// an inactive object, which can run no tween, is turned at once.
 	/// </summary>
 	public static void LookTo(GameObject target, Hashtable args)
 	{
 		Vector3 point = args["looktarget"] is Transform ? ((Transform)args["looktarget"]).position : (Vector3)args["looktarget"];
 		float time = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 0;
 		Quaternion end = Quaternion.LookRotation(point - target.transform.position);
-		if (time <= 0)
+		if (time <= 0 || !target.activeInHierarchy)
 		{
 			target.transform.rotation = end;
 			return;

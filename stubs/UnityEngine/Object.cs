@@ -355,8 +355,8 @@ namespace UnityEngine
 				if (m_enabled == value)
 					return;
 				m_enabled = value;
-				if (value && this is MonoBehaviour b && awoken && go.activeInHierarchy)
-					Runner.Message(b, "OnEnable", null);
+				if (this is MonoBehaviour b && awoken && go.activeInHierarchy)
+					Runner.Message(b, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
 	}
