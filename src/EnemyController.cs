@@ -624,6 +624,7 @@ public class EnemyController : MonoBehaviour{
 		}
 		ray=ray_;
 		hit=hit_;
+		isExplosionHit=false;
 		Quaternion rotation = gameObject.transform.rotation;
 		gameObject.GetComponent<BulletHit>().execute(gameObject);
 		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState()==GameManager.GameState.LASTBULLETANIMATION){
@@ -631,7 +632,7 @@ public class EnemyController : MonoBehaviour{
 		}else{
 			GameObject bloodEffect = modeController.getBloodEffect(hit.distance, hit_.point,isHeadShot);
 			if (bloodEffect){
-				bloodEffect.transform.rotation=Quaternion.Euler(rotation.x, -rotation.y, rotation.z);
+				bloodEffect.transform.rotation=Quaternion.Euler(rotation.eulerAngles.x, -rotation.eulerAngles.y, rotation.eulerAngles.z);
 				bloodEffect.transform.position=hit_.point;
 			}
 		}

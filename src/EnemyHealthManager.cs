@@ -84,8 +84,7 @@ public class EnemyHealthManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Returns the base value for the listed types and 280 for any other; for SUPER_HIGH and BOSS
-	/// it also overwrites the current health.
+	/// Returns the base value for the listed types and 280 for any other.
 	/// </summary>
 	public float getHealth(){
 		if (HealthType==EnemyEnums.Health.VERYLOW){
@@ -104,10 +103,10 @@ public class EnemyHealthManager : MonoBehaviour {
 			return 400;
 		}
 		else if (HealthType==EnemyEnums.Health.SUPER_HIGH){
-			health=340;
+			return 340;
 		}
 		else if (HealthType==EnemyEnums.Health.BOSS){
-			health=8000;
+			return 8000;
 		}
 		return 280;
 	}

@@ -275,7 +275,7 @@ public class MiniMission : MonoBehaviour {
 			areaController.currentMissionID=MissionID;
 			areaController.currentMission=this.gameObject;	
 			
-			zombiesController.currentMissionID=NextMissionID;
+			zombiesController.currentMissionID=MissionID;
 			zombiesController.currentMission=this.gameObject;
 			
 			if(isEmpty)

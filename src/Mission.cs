@@ -347,17 +347,15 @@ public class Mission : MonoBehaviour
 	//if an enemy reaches prematurely, the time is timer started. 3 enemies in 2 seconds and the mission is failed
 	public void enemyReached()
 	{
-		// The first arrival starts a two second timer.
-		if(numberOfEnemiesReachedDestination == 0)
+		// The first arrival starts a two second timer; an arrival after it runs out starts it again.
+		if(numberOfEnemiesReachedDestination == 0 || Time.time > timeDelayForEnemyEscape + 2)
 		{
 			timeDelayForEnemyEscape = Time.time;
-			numberOfEnemiesReachedDestination ++;
+			numberOfEnemiesReachedDestination = 1;
 		}
-
-		// Arrivals count only from two seconds after the first arrival, so the count reaches 3 at
-		// the second late arrival. Nothing ever resets it.
-		if(Time.time >= timeDelayForEnemyEscape + 2)
+		else
 		{
+			// Arrivals within two seconds of the first add to the count.
 			numberOfEnemiesReachedDestination ++;
 		}
 

@@ -34,8 +34,11 @@ public class Attack : EnemyState {
 	/// Holds the time of the last strike; runTowardsPlayer resets it on each attack so the next one
 	/// waits waitTimeAfterAttack.
 	/// </summary>
-	private float isIdleWait = Time.time;
+	private float isIdleWait;
 	private bool isDone = false;
+	void Awake () {
+		isIdleWait = Time.time;
+	}
 	void Start () {
 
 
@@ -249,7 +252,10 @@ public class Attack : EnemyState {
             else
             {
                 enemyController.Agent.speed = enemyController.walkingSpeed;
-                state = EnemyEnums.States.CRAWL;
+                // Only the crawl plays: state CRAWL would run the CRAWL branch on the next tick and
+                // stop the crawler for a second.
+                enemyController.animate(EnemyEnums.States.CRAWL);
+                return;
             }
             enemyController.animate(state);
         }

@@ -61,7 +61,7 @@ public class EnemyTests {
 		Assert.Equal("0/3", MenuManager.Instance.killsLabel.text);
 	}
 
-	/// <summary>Job 2: a ceiling enemy falls onto the floor, a ground enemy rises to y 0, both become active.</summary>
+	/// <summary>Job 2: a ceiling enemy falls onto the floor, a ground enemy rises to y 0, both become active; a window fall and a growl set their own flags.</summary>
 	[Fact]
 	public void CeilingAndGroundEnemiesArriveAndActivate()
 	{
@@ -77,6 +77,11 @@ public class EnemyTests {
 		Until(() => ceiling.isActive, 12f);
 		Assert.InRange(ceiling.transform.position.y, -0.05f, 0.05f);
 		Assert.False(ceiling.isFallingDown);
+		((CharacterAnimationController.EnemyAnimController)ground.AnimController).doFallFromWindow(1f);
+		Assert.True(ground.dinoAnimator.GetBool("isJumpFromWindow"));
+		ground.animate(EnemyEnums.States.GROWL);
+		Assert.False(ground.dinoAnimator.GetBool("isDead"));
+		Assert.True(ground.dinoAnimator.GetBool("isGrowl"));
 	}
 
 	/// <summary>Job 3: an active enemy turns to attack, runs to the player and strikes; every third strike plays the player-hit sound.</summary>
@@ -139,7 +144,7 @@ public class EnemyTests {
 		Assert.True(MenuManager.Instance.headShotSprite.enabled);
 	}
 
-	/// <summary>Job 5: a leg shot makes an attacker go down and crawl, then walk once it has reached the player.</summary>
+	/// <summary>Job 5: a leg shot makes an attacker go down and crawl without a stop after the player, then walk once it has reached the player.</summary>
 	[Fact]
 	public void LegShotMakesEnemyCrawlThenWalk()
 	{
@@ -151,8 +156,13 @@ public class EnemyTests {
 		Assert.Equal(EnemyEnums.States.LEGSHOT, attack.state);
 		Until(() => attack.state == EnemyEnums.States.CRAWL, 1f);
 		Assert.Equal(EnemyEnums.MoveType.CRAWLER, enemy.moveType);
-		Until(() => enemy.moveType == EnemyEnums.MoveType.SLOW, 20f);
 		Scene.Player.transform.position = new Vector3(0, 1, -12);
+		Until(() => enemy.Agent.speed == enemy.walkingSpeed, 3f);
+		for (float end = Time.time + 1.2f; Time.time < end; Runner.Step())
+			Assert.Equal(enemy.walkingSpeed, enemy.Agent.speed);
+		Assert.True(enemy.dinoAnimator.GetBool("isCrawl"));
+		Until(() => enemy.moveType == EnemyEnums.MoveType.SLOW, 20f);
+		Scene.Player.transform.position = new Vector3(0, 1, 12);
 		Until(() => attack.state == EnemyEnums.States.WALK, 5f);
 		Assert.Equal(enemy.walkingSpeed, enemy.Agent.speed);
 	}
@@ -238,7 +248,10 @@ public class EnemyTests {
 		Scene.StockEnemy(EnemyEnums.Name.BOSS_REPTILE, true);
 		prefab.healthType = EnemyEnums.Health.MEDIUM;
 		Assert.Equal(330, Enemy(new Vector3(0, 0, 40)).health.health);
-		Assert.Equal(19950, Enemy(new Vector3(4, 0, 40), null, EnemyEnums.Name.BOSS_REPTILE).health.MAX_HEALTH);
+		EnemyHealthManager boss = Enemy(new Vector3(4, 0, 40), null, EnemyEnums.Name.BOSS_REPTILE).health;
+		Assert.Equal(19950, boss.MAX_HEALTH);
+		Assert.Equal(8000, boss.getHealth());
+		Assert.Equal(19950, boss.health);
 		PlayerDataController.Instance.playerData.autoFire = true;
 		EnemyController tough = Enemy(new Vector3(-4, 0, 40));
 		Assert.Equal(495, tough.health.health);

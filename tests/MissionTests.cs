@@ -249,9 +249,9 @@ public class MissionTests
 		Assert.Equal(1, Played(GameManager.SoundState.LEVELSUCCESSSOUND));
 	}
 
-	/// Job 6: only arrivals 2 s or more after the first count; the third counted escape sets the failure reason.
+	/// Job 6: three escapes within 2 s of the first set the failure reason; an escape after those 2 s starts the count again.
 	[Fact]
-	public void LateEscapesSetFailureReason()
+	public void QuickEscapesSetFailureReason()
 	{
 		Scene.Shell();
 		Scene.Level();
@@ -260,6 +260,8 @@ public class MissionTests
 		Runner.Run(1f);
 		mission.enemyReached();
 		Runner.Run(1.5f);
+		mission.enemyReached();
+		Runner.Run(0.5f);
 		mission.enemyReached();
 		Assert.Null(MissionManager.missionFailedReason);
 		Runner.Run(0.5f);

@@ -147,9 +147,8 @@ namespace CharacterAnimationController
 			this.animController.SetBool("isAttack", false);
 			this.animController.SetBool("isRun", false);
 			this.animController.SetBool("isHit", false);
-			// Sets isDead to true, not a growl flag, so in the animator this looks the same as
-			// doDead.
-			this.animController.SetBool("isDead", true);
+			this.animController.SetBool("isDead", false);
+			this.animController.SetBool("isGrowl", true);
 			this.animController.SetBool("isFallFromCeiling" , false);
 			this.animController.SetBool("isFromGround" , false);
 			this.animController.SetBool("isCrawl",false);
@@ -183,8 +182,7 @@ namespace CharacterAnimationController
         this.animController.SetBool("isHit", false);
         this.animController.SetBool("isDead", false);
         this.animController.SetBool("isFallFromCeiling" , false);
-        // Only this method clears isJumpFromWindow; doFallFromWindow sets no window flag, so it
-        // just clears the others.
+        // Only this method clears isJumpFromWindow, which doFallFromWindow sets.
         this.animController.SetBool("isJumpFromWindow" , false);
         this.animController.SetBool("isFromGround" , false);
         this.animController.SetBool("onGround",true);
@@ -201,6 +199,7 @@ namespace CharacterAnimationController
         this.animController.SetBool("isHit", false);
         this.animController.SetBool("isDead", false);
         this.animController.SetBool("isFallFromCeiling" , false);
+        this.animController.SetBool("isJumpFromWindow" , true);
         this.animController.SetBool("isFromGround" , false);
         this.animController.SetBool("isCrawl",false);
         this.animController.SetBool("onGround",false);
