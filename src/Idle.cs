@@ -5,7 +5,7 @@ public class Idle : EnemyState{
 	public EnemyEnums.States state;
 	private GameObject enemy;
 	private EnemyController enemyController;
-	private EnemyWave miniMission;
+	private EnemyWave enemyWave;
 	public Idle() {
 		
 	}
@@ -18,7 +18,7 @@ public class Idle : EnemyState{
 	public override void execute(GameObject enemy){
 		this.enemy=enemy;
 		enemyController = enemy.GetComponent<EnemyController>();
-		miniMission = enemyController.enemyWave;
+		enemyWave = enemyController.enemyWave;
 		StartCoroutine(doIdle());
 	}	 
 

@@ -463,11 +463,11 @@ public class MiniMission : MonoBehaviour {
 		List <GameObject> suitablePositionList = new List <GameObject>();
 		
 		
-		// This is passed as a layer mask, so the value 4 selects layer 2 only, not layer 4.
-		int detectionLayerNumber = 4;
+		// The mask value 4 selects layer 2 only, not layer 4.
+		int detectionLayerMask = 4;
 		
 		// First pass: destinations within 80 units that are at least 10 units away from the enemy.
-		Collider[] detectedObjectList = Physics.OverlapSphere(enemyController.gameObject.transform.position,80, detectionLayerNumber);
+		Collider[] detectedObjectList = Physics.OverlapSphere(enemyController.gameObject.transform.position,80, detectionLayerMask);
 		
 		float BEST_DISTANCE = 10;
 		
@@ -490,7 +490,7 @@ public class MiniMission : MonoBehaviour {
 			// Fallback: widen the radius to 160. Take the first destination at least 10 away,
 			// otherwise any destination, otherwise the first registered one. That last case needs
 			// destinationPosList to be non-empty.
-			detectedObjectList = Physics.OverlapSphere(enemyController.gameObject.transform.position,160, detectionLayerNumber);
+			detectedObjectList = Physics.OverlapSphere(enemyController.gameObject.transform.position,160, detectionLayerMask);
 			
 			for(int i = 0;i < detectedObjectList.Length;i++)
 			{

@@ -11,7 +11,7 @@ public class Attack : EnemyState {
 	public EnemyEnums.States state;
 	private GameObject enemy;
 	private EnemyController enemyController;
-	private EnemyWave miniMission;
+	private EnemyWave enemyWave;
 
 	private		float		timeToMove;
 	public		float		waitTime;
@@ -34,10 +34,10 @@ public class Attack : EnemyState {
 	/// Holds the time of the last strike; runTowardsPlayer resets it on each attack so the next one
 	/// waits waitTimeAfterAttack.
 	/// </summary>
-	private float isIdleWait;
+	private float lastAttackTime;
 	private bool isDone = false;
 	void Awake () {
-		isIdleWait = Time.time;
+		lastAttackTime = Time.time;
 	}
 	void Start () {
 
@@ -54,7 +54,7 @@ public class Attack : EnemyState {
 
 		enemy = enemy_;
 		enemyController = enemy.GetComponent<EnemyController> ();
-		miniMission = enemyController.enemyWave;
+		enemyWave = enemyController.enemyWave;
 		enemyController.State = EnemyEnums.States.ATTACK;
 		StartCoroutine (doAttack());
 
@@ -65,7 +65,7 @@ public class Attack : EnemyState {
 		// on any state change.
 		while(enemyController.State == EnemyEnums.States.ATTACK && enemyController.State != EnemyEnums.States.DEAD){
 
-			runTowardsPlayer (enemyController,miniMission);
+			runTowardsPlayer (enemyController,enemyWave);
 			yield return new WaitForSeconds(0.4f);
 
 		} 
@@ -103,7 +103,7 @@ public class Attack : EnemyState {
     /// and set timeToMove and waitTime; the attack and chase branches then stay blocked until
     /// Time.time reaches timeToMove + waitTime.
     /// </summary>
-    public void runTowardsPlayer(EnemyController enemyController, EnemyWave miniMission) {
+    public void runTowardsPlayer(EnemyController enemyController, EnemyWave enemyWave) {
 
 		// Game over, story mode or death freezes the agent and clears hasRevived without changing
 		// state.
@@ -177,7 +177,7 @@ public class Attack : EnemyState {
 
 			enemyController.Agent.speed = 0f;
 
-			if(Time.time >= isIdleWait + enemyController.waitTimeAfterAttack) {
+			if(Time.time >= lastAttackTime + enemyController.waitTimeAfterAttack) {
 				
 				enemyController.isMoveBack = false;
 				// A crawler that reaches the player switches to SLOW, so once it chases again it
@@ -217,7 +217,7 @@ public class Attack : EnemyState {
 				}
 				// Set even when the line hits nothing, so a missed swing still waits
 				// waitTimeAfterAttack.
-				isIdleWait = Time.time;
+				lastAttackTime = Time.time;
 				enemyController.animate(state);
 
 			}else{

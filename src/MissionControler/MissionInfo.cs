@@ -48,7 +48,7 @@ namespace MissionControler
 		public string missionDescription;
 		
 		/// <summary>
-		/// Filled from the GunSpriteName constructor argument.
+		/// Filled from the dinoNames constructor argument.
 		/// </summary>
 		public EnemyEnums.Name[] DinoNames;
 		
@@ -73,9 +73,9 @@ namespace MissionControler
 		/// <param name="isObjective">If set to <c>true</c> this is an objective mission</param>
 		/// <param name="missionDescription">Mission description.</param>
 		/// <param name="mission_difficulty">Mission_difficulty.</param>
-		/// <param name="GunSpriteName">Array of all dino names of type EnemyEnums.Name</param>
+		/// <param name="dinoNames">Array of all dino names of type EnemyEnums.Name</param>
 		/// <param name="targets">Targets.</param>
-		public MissionInfo (string name, int totalTime, MissionType type, EnemyFireRateLevel fireRateLevel, bool isNavigationActive, MissionTime time, bool successUponTimeEnd, int gold, int cashToEarn, int energyToConsume, int[] recommendedWeapons, int xpToEarn, string image, bool isObjective, string missionDescription, MISSION_DIFFICULTY mission_difficulty, EnemyEnums.Name[] GunSpriteName, string[] targets)
+		public MissionInfo (string name, int totalTime, MissionType type, EnemyFireRateLevel fireRateLevel, bool isNavigationActive, MissionTime time, bool successUponTimeEnd, int gold, int cashToEarn, int energyToConsume, int[] recommendedWeapons, int xpToEarn, string image, bool isObjective, string missionDescription, MISSION_DIFFICULTY mission_difficulty, EnemyEnums.Name[] dinoNames, string[] targets)
 		{
 			this.name = name;
 			this.totalTime = totalTime;
@@ -97,7 +97,7 @@ namespace MissionControler
 			this.mission_difficulty = mission_difficulty;
 			this.isObjective = isObjective;
 			
-			this.DinoNames = GunSpriteName;
+			this.DinoNames = dinoNames;
 			
 			this.Targets = targets;
 		}
