@@ -346,7 +346,7 @@ public class EnemyController : MonoBehaviour{
 	//self alerting stuff
 	public void isInAlertRange(){
 		// Random.Range with int arguments excludes the maximum, so this gives 1 to 9.
-		int ranNumber = (int)Mathf.Floor(UnityEngine.Random.Range(1,10));
+		int ranNumber = UnityEngine.Random.Range(1,10);
 		
 		//executes if enemy is dead.
 		if (State==EnemyEnums.States.DEAD){
@@ -645,10 +645,8 @@ public class EnemyController : MonoBehaviour{
 		}
 		DISTANCE_BASE_GUN_DAMAGE=damage;
 		gameObject.AddComponent<BulletHit>();
-		bool isHeadShot=false;
 		hitPoint=boneTags[1];
 		isExplosionHit=true;
-		Quaternion rotation = gameObject.transform.rotation;
 		gameObject.GetComponent<BulletHit>().execute(gameObject);
 		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState()==GameManager.GameState.LASTBULLETANIMATION){
 			Invoke("endMission",3f);

@@ -27,8 +27,7 @@ public class EnemySelfCreator : MonoBehaviour{
 			position=gameObject.transform.position.y;
 		}
 		
-		GameObject enemy = null;
-		enemy = instantiateEnemy(gameObject);
+		GameObject enemy = instantiateEnemy(gameObject);
 		enemyController = enemy.GetComponent<EnemyController>();
 		// The wave and its controller are linked before the flags below are set; those flags are
 		// read only after this Start returns.
@@ -52,10 +51,9 @@ public class EnemySelfCreator : MonoBehaviour{
 		Position.transform.position= new Vector3(Position.transform.position.x,
         	                             		 position,
 			                                 Position.transform.position.z);
-		GameObject enemyP= null;
 		string characterString = dinosaurName.ToString();
 		// The prefab must sit in a Resources folder under the exact name of the enum value.
-		enemyP = (GameObject)Instantiate(Resources.Load(characterString),Position.transform.position,Position.transform.rotation);
+		GameObject enemyP = (GameObject)Instantiate(Resources.Load(characterString),Position.transform.position,Position.transform.rotation);
 		enemyController = enemyP.GetComponent<EnemyController>();
 		enemyP.GetComponent<EnemyController>().State=StartingStance;
 		enemyP.GetComponent<EnemyController>().name=dinosaurName;

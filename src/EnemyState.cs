@@ -5,8 +5,7 @@ public abstract  class EnemyState : MonoBehaviour{
 	
 	public int getRandomNumber(float maxValue){
 		// Gives an integer from 1 to maxValue; for example, 3 gives 1, 2 or 3.
-		int randomNumber = (int)Mathf.Floor(Random.Range(1f,maxValue+1)); 
-		return randomNumber;
+		return (int)Mathf.Floor(Random.Range(1f,maxValue+1));
 	}
 	
 }

@@ -27,7 +27,6 @@ public class EnemyWave : MonoBehaviour {
 
 	public void addEnemy(GameObject Enemy)
 	{
-		EnemyController enemyController = Enemy.GetComponent<EnemyController>();
 		enemyVisibleList.Add(Enemy);
 		MissionManager.currentMission.TotalEnemiesToKill++;
 		if(isActive != true)
@@ -41,7 +40,6 @@ public class EnemyWave : MonoBehaviour {
 
     public void removeEnemy(GameObject Enemy)
     {
-        EnemyController enemyController = Enemy.GetComponent<EnemyController>();
         enemyVisibleList.Remove(Enemy);
         // The enemy leaves the list at once, so the cleared check below already excludes it. The
         // object itself lingers for 5 seconds.

@@ -733,9 +733,7 @@ public static bool isGameOver=false;
     int getRandomNumber(int minValue, int maxValue)
 
     {
-        int random = (int)Mathf.Floor(Random.Range(minValue, maxValue + 1));
-
-        return random;
+        return Random.Range(minValue, maxValue + 1);
     }
 
     public void InitializePackage(int index,int weaponNo,int medicalKitNo,int shieldNo,PackageNames.package packageName,int percentOff)
@@ -828,11 +826,7 @@ public static bool isGameOver=false;
             try
             {
                 System.DateTime currentTime = System.DateTime.Now;
-                System.DateTime lastTime;
-
-                long temp = System.Convert.ToInt64(UserPrefs.adLastTime);
-
-                lastTime = System.DateTime.FromBinary(temp);
+                System.DateTime lastTime = System.DateTime.FromBinary(System.Convert.ToInt64(UserPrefs.adLastTime));
                 System.TimeSpan span = currentTime.Subtract(lastTime);
                 if (span.TotalMinutes >= 5)
                 {

@@ -516,7 +516,6 @@ public class MiniMission : MonoBehaviour {
 		}
 		//-----------------------------
 		
-		bool suitable =false;
 		// Random tries, Count*2-1 of them, to avoid the last four picks. With one candidate that
 		// is a single try. If every try fails, index 0 is taken even if it was recent.
 		for(int i=1; i < suitablePositionList.Count*2; i++)
@@ -525,7 +524,6 @@ public class MiniMission : MonoBehaviour {
 			if(!isItPreviousDestination(suitablePositionList[rand].transform))
 			{
 				bestTarget=rand;
-				suitable = true;
 				break;
 			}
 		}

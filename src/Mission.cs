@@ -258,7 +258,7 @@ public class Mission : MonoBehaviour
 	public void play(string missionToLoad,GameObject levelPrefab)
 	{       
 		
-		GameObject newMission = (GameObject)Instantiate(levelPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+		Instantiate(levelPrefab, Vector3.zero, Quaternion.identity);
 		
 		MissionManager.LastBullet = false;
 	}
@@ -340,8 +340,7 @@ public class Mission : MonoBehaviour
 	{
 		// Int Range excludes the top value, so this returns 1 to maxValue; for example 3 gives 1,
 		// 2 or 3.
-		int number = (int)Mathf.Floor(Random.Range(1,maxValue+1));
-		return number;
+		return Random.Range(1,maxValue+1);
 	}
 
 	//if an enemy reaches prematurely, the time is timer started. 3 enemies in 2 seconds and the mission is failed

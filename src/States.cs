@@ -126,8 +126,7 @@ public class Attack : EnemyState {
 
 				// Target lies 0.4 units behind the enemy along its facing; isMoveBack is set 1.19
 				// s later, presumably to fit the step-back clip.
-				Vector3 tpos = enemyController.gameObject.transform.position - enemyController.gameObject.transform.forward * (40.0f / 100);
-				enemyController.TargetPosition = tpos;
+				enemyController.TargetPosition = enemyController.gameObject.transform.position - enemyController.gameObject.transform.forward * (40.0f / 100);
 				Invoke ("setMovebackTime",1.19f);
 				enemyController.isStepBackHit = false;
 			}
@@ -235,7 +234,6 @@ public class Attack : EnemyState {
 			// The old path is cleared and the destination set again on every tick so the agent
 			// follows the player's current position.
 			enemyController.Agent.ResetPath();
-			Transform extraTransform = enemyController.Destination;
 			enemyController.Agent.angularSpeed = 400.0f;
 			enemyController.Destination = enemyController.modeController.getActivePlayer().transform;
 			enemyController.Agent.SetDestination(enemyController.Destination.transform.position);
@@ -427,9 +425,8 @@ public class BulletHit : EnemyState {
 		enemyController.setEscapeScenerio ();
 		enemyWave = enemyController.enemyWave;
 		
-		// The int overload excludes the upper bound, so this gives 1 to 74, and Floor has no
-		// effect.
-		int percentage = (int)Mathf.Floor(Random.Range(1,75));
+		// The int overload excludes the upper bound, so this gives 1 to 74.
+		int percentage = Random.Range(1,75);
 
 		// The hit type only picks the animation number and delay for normal enemies; bosses set
 		// their own below.
