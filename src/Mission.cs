@@ -203,7 +203,7 @@ public class Mission : MonoBehaviour
 			missionInfo.successUponTimeEnd = value; } 
 	}
 	
-	public  MissionControler  . EnemyFireRateLevel  enemyFireRate 
+	public EnemyFireRateLevel enemyFireRate 
 	{ 
 		get 
 		{
@@ -215,7 +215,7 @@ public class Mission : MonoBehaviour
 		} 
 	}
 	
-	public MissionControler. EnemyStartingStance  enemyStartingStance 
+	public EnemyStartingStance enemyStartingStance 
 	{ 
 		get 
 		{ 
@@ -247,7 +247,7 @@ public class Mission : MonoBehaviour
 	public Mission(MissionInfo missionInfo,MissionManager manager)
 	{
 		this.missionInfo = missionInfo;
-		this. manager = manager;
+		this.manager = manager;
 				
 		// Random.Range with ints excludes the top value, so this is 0 to 3.
 		gangestar1Count = Random.Range(0,4);

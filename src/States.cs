@@ -95,8 +95,8 @@ public class Attack : EnemyState {
 			state = EnemyEnums.States.CRAWL;
 			enemyController.animate(state);
 			enemyController.moveType = EnemyEnums.MoveType.CRAWLER;
-			// 400/1000 gives a crawl speed of 0.4 units per second.
-			enemyController.Agent.speed = 400.0f/1000;
+			// Crawls at 0.4 units per second.
+			enemyController.Agent.speed = 0.4f;
 	}
     /// <summary>
     /// Called every 0.4 s. The one-shot reactions (BULLETHIT, LEGSHOT, IDLE, CRAWL) stop the agent
@@ -126,7 +126,7 @@ public class Attack : EnemyState {
 
 				// Target lies 0.4 units behind the enemy along its facing; isMoveBack is set 1.19
 				// s later, presumably to fit the step-back clip.
-				enemyController.TargetPosition = enemyController.gameObject.transform.position - enemyController.gameObject.transform.forward * (40.0f / 100);
+				enemyController.TargetPosition = enemyController.gameObject.transform.position - enemyController.gameObject.transform.forward * 0.4f;
 				Invoke ("setMovebackTime",1.19f);
 				enemyController.isStepBackHit = false;
 			}
