@@ -43,7 +43,7 @@ public class EnemyTests {
 		return Scene.Player.GetComponent<vp_DamageHandler>().CurrentHealth;
 	}
 
-	/// <summary>Job 1: spawn height, prefab by name, wave link, hidden while the wave is inactive, kill target.</summary>
+	/// <summary>Spawn height, prefab by name, wave link, hidden while the wave is inactive, kill target.</summary>
 	[Fact]
 	public void SpawnPlacesLinksAndHidesEnemies()
 	{
@@ -61,7 +61,7 @@ public class EnemyTests {
 		Assert.Equal("0/3", MenuManager.Instance.killsLabel.text);
 	}
 
-	/// <summary>Job 2: a ceiling enemy falls onto the floor, a ground enemy rises to y 0, both become active; a window fall and a growl set their own flags.</summary>
+	/// <summary>A ceiling enemy falls onto the floor, a ground enemy rises to y 0, both become active; a window fall and a growl set their own flags.</summary>
 	[Fact]
 	public void CeilingAndGroundEnemiesArriveAndActivate()
 	{
@@ -84,7 +84,7 @@ public class EnemyTests {
 		Assert.True(ground.dinoAnimator.GetBool("isGrowl"));
 	}
 
-	/// <summary>Job 3: an active enemy turns to attack, runs to the player and strikes; every third strike plays the player-hit sound.</summary>
+	/// <summary>An active enemy turns to attack, runs to the player and strikes; every third strike plays the player-hit sound.</summary>
 	[Fact]
 	public void ActiveEnemyChasesAndStrikes()
 	{
@@ -108,7 +108,7 @@ public class EnemyTests {
 		Assert.Equal(1, playerHits());
 	}
 
-	/// <summary>Job 4: body and head damage, the 50% perk, a counted lethal head shot, the hit reaction, the bullet alert range.</summary>
+	/// <summary>Body and head damage, the 50% perk, a counted lethal head shot, the hit reaction, the bullet alert range.</summary>
 	[Fact]
 	public void HitsLowerHealthAndAlert()
 	{
@@ -144,7 +144,7 @@ public class EnemyTests {
 		Assert.True(MenuManager.Instance.headShotSprite.enabled);
 	}
 
-	/// <summary>Job 5: a leg shot makes an attacker go down and crawl without a stop after the player, then walk once it has reached the player.</summary>
+	/// <summary>A leg shot makes an attacker go down and crawl without a stop after the player, then walk once it has reached the player.</summary>
 	[Fact]
 	public void LegShotMakesEnemyCrawlThenWalk()
 	{
@@ -167,7 +167,7 @@ public class EnemyTests {
 		Assert.Equal(enemy.walkingSpeed, enemy.Agent.speed);
 	}
 
-	/// <summary>Job 6: death swaps in the ragdoll, counts the kill, leaves the wave, removes the object 5 s later; a further hit counts nothing.</summary>
+	/// <summary>Death swaps in the ragdoll, counts the kill, leaves the wave, removes the object 5 s later; a further hit counts nothing.</summary>
 	[Fact]
 	public void DeathCountsOnceAndRemovesEnemy()
 	{
@@ -189,7 +189,7 @@ public class EnemyTests {
 		Assert.False(enemy);
 	}
 
-	/// <summary>Job 7: a wanderer walks between destinations; a hit sends live enemies within 30 to the farthest hidden point, whose reaching is reported.</summary>
+	/// <summary>A wanderer walks between destinations; a hit sends live enemies within 30 to the farthest hidden point, whose reaching is reported.</summary>
 	[Fact]
 	public void WanderAndEscape()
 	{

@@ -45,7 +45,7 @@ public class MissionTests
 
 	static GameManager.GameState State => GameManager.Instance.GetCurrentGameState();
 
-	/// Job 1: entering a live area opens its doors, brings its first wave in chunks, shows its dialogue and hides the arrow
+	/// Entering a live area opens its doors, brings its first wave in chunks, shows its dialogue and hides the arrow
 	/// until the cleared area points it at the next one.
 	[Fact]
 	public void EnteringAreaOpensDoorsAndBringsFirstWave()
@@ -76,7 +76,7 @@ public class MissionTests
 		Assert.True(navigation.arrow.activeSelf);
 	}
 
-	/// Job 2: when a wave's last enemy dies the next wave comes, and its door opens after its timeToOpenDoor.
+	/// When a wave's last enemy dies the next wave comes, and its door opens after its timeToOpenDoor.
 	[Fact]
 	public void ClearedWaveBringsNextWaveAndItsDoor()
 	{
@@ -97,7 +97,7 @@ public class MissionTests
 		Assert.True(Open(3));
 	}
 
-	/// Job 3: a cleared area shows its text and makes the next area live with the arrow on it, blinking below mission 5.
+	/// A cleared area shows its text and makes the next area live with the arrow on it, blinking below mission 5.
 	[Fact]
 	public void ClearedAreaHandsOnToNextArea()
 	{
@@ -120,7 +120,7 @@ public class MissionTests
 		Assert.Equal(1, Played(GameManager.SoundState.ARROW_BLINK));
 	}
 
-	/// Job 3: an empty area hands on to the next one 2 s after entry.
+	/// An empty area hands on to the next one 2 s after entry.
 	[Fact]
 	public void EmptyAreaHandsOnAfterTwoSeconds()
 	{
@@ -137,7 +137,7 @@ public class MissionTests
 		Assert.Same(area.nextMissionDirection.transform, area.areaController.navigationController.currentCheckPoint);
 	}
 
-	/// Job 4: the zombies controller's entry starts the front wave's on-ground enemies moving.
+	/// The zombies controller's entry starts the front wave's on-ground enemies moving.
 	[Fact]
 	public void ZombiesControllerEntryStartsOnGroundEnemies()
 	{
@@ -151,7 +151,7 @@ public class MissionTests
 		Assert.False(wave.enemyVisibleList[1].GetComponent<EnemyController>().isActive);
 	}
 
-	/// Job 5: boss hits set the health bar, its quarter brings the next wave with the door after the wait, its death completes the level.
+	/// Boss hits set the health bar, its quarter brings the next wave with the door after the wait, its death completes the level.
 	[Fact]
 	public void BossQuarterBringsWaveAndDeathCompletesLevel()
 	{
@@ -185,7 +185,7 @@ public class MissionTests
 		Assert.Equal(GameManager.GameState.LEVELCOMPLETE, State);
 	}
 
-	/// Job 6: an objective mission whose kills reach the target turns the controls off, then completes with its sound, cash and experience.
+	/// An objective mission whose kills reach the target turns the controls off, then completes with its sound, cash and experience.
 	[Fact]
 	public void ObjectiveMissionCompletesOnKillTarget()
 	{
@@ -205,7 +205,7 @@ public class MissionTests
 		Assert.Equal(100, UserPrefs.experiencePoints);
 	}
 
-	/// Job 6: points reaching the target start the last bullet; its hit freezes the enemy, and endMission 3 s later plays the death and completes a non-objective mission, which its kills alone do not.
+	/// Points reaching the target start the last bullet; its hit freezes the enemy, and endMission 3 s later plays the death and completes a non-objective mission, which its kills alone do not.
 	[Fact]
 	public void LastBulletFreezesEnemyThenEndMissionCompletes()
 	{
@@ -249,7 +249,7 @@ public class MissionTests
 		Assert.Equal(1, Played(GameManager.SoundState.LEVELSUCCESSSOUND));
 	}
 
-	/// Job 6: three escapes within 2 s of the first set the failure reason; an escape after those 2 s starts the count again.
+	/// Three escapes within 2 s of the first set the failure reason; an escape after those 2 s starts the count again.
 	[Fact]
 	public void QuickEscapesSetFailureReason()
 	{
@@ -269,7 +269,7 @@ public class MissionTests
 		Assert.Equal("Enemies managed to escape", MissionManager.missionFailedReason);
 	}
 
-	/// Job 7: the HUD shows kills against the target as enemies spawn and die.
+	/// The HUD shows kills against the target as enemies spawn and die.
 	[Fact]
 	public void HudShowsKillsAgainstTarget()
 	{

@@ -71,7 +71,7 @@ public class ShellTests
 		return ids;
 	}
 
-	/// <summary>Job 1: Start loads the saved prefs, logs the launch and opens the main menu.</summary>
+	/// <summary>Start loads the saved prefs, logs the launch and opens the main menu.</summary>
 	[Fact]
 	public void LaunchLoadsPrefsLogsAndOpensMainMenu()
 	{
@@ -85,7 +85,7 @@ public class ShellTests
 		Assert.Equal(State.MAINMENU, Game.GetCurrentGameState());
 	}
 
-	/// <summary>Job 2: sounds play, states switch screens, LEVELCOMPLETE once, pop-ups keep the full screen, loading.</summary>
+	/// <summary>Sounds play, states switch screens, LEVELCOMPLETE once, pop-ups keep the full screen, loading.</summary>
 	[Fact]
 	public void StatesSwitchScreensAndPlaySounds()
 	{
@@ -119,7 +119,7 @@ public class ShellTests
 		Assert.False(UserPrefs.isTutorialCompleted);
 	}
 
-	/// <summary>Job 3: the wallet adds, spends, refuses when short, unlocks once and survives a new run.</summary>
+	/// <summary>The wallet adds, spends, refuses when short, unlocks once and survives a new run.</summary>
 	[Fact]
 	public void WalletAddsSpendsRefusesAndPersists()
 	{
@@ -167,7 +167,7 @@ public class ShellTests
 		Assert.Equal(5, UserPrefs.timeFreezers);
 	}
 
-	/// <summary>Job 4: purchases reach the store unpaid; a paid answer credits, marks, drops ads and logs the price.</summary>
+	/// <summary>Purchases reach the store unpaid; a paid answer credits, marks, drops ads and logs the price.</summary>
 	[Fact]
 	public void PurchasesReachStoreAndPaidOnesCredit()
 	{
@@ -197,7 +197,7 @@ public class ShellTests
 		Assert.Equal(650000, UserPrefs.totalCash);
 	}
 
-	/// <summary>Job 5: two offers, each a catalogue weapon, med kit and shield at 20% off.</summary>
+	/// <summary>Two offers, each a catalogue weapon, med kit and shield at 20% off.</summary>
 	[Fact]
 	public void OffersAreTwoCatalogueBundlesAtTwentyPercentOff()
 	{
@@ -216,7 +216,7 @@ public class ShellTests
 		Assert.Same(Game.Packages[1], Game.currentPackage);
 	}
 
-	/// <summary>Job 6: a rewarded video waits 5 minutes since the last, counted across hours.</summary>
+	/// <summary>A rewarded video waits 5 minutes since the last, counted across hours.</summary>
 	[Fact]
 	public void RewardedVideoWaitsFiveMinutesAcrossHours()
 	{
@@ -229,7 +229,7 @@ public class ShellTests
 		Assert.True(GameManager.ShowVideoAdToUser());
 	}
 
-	/// <summary>Job 7: AddTime reaches the running mission timer, ShowTime the timer label.</summary>
+	/// <summary>AddTime reaches the running mission timer, ShowTime the timer label.</summary>
 	[Fact]
 	public void TimerGetsAddedTimeAndLabelShowsIt()
 	{
@@ -264,7 +264,7 @@ public class ShellTests
 		});
 	}
 
-	/// <summary>Job 8: a shop tile shows its gun's name, rank, sprite and one marker; one tile is selected.</summary>
+	/// <summary>A shop tile shows its gun's name, rank, sprite and one marker; one tile is selected.</summary>
 	[Fact]
 	public void ShopTilesShowTheirGunAndOneMarker()
 	{
@@ -291,7 +291,7 @@ public class ShellTests
 		Assert.Equal("guns-bg", minigun.bgSprite.spriteName);
 	}
 
-	/// <summary>Job 9: Space shows the next gun at the target, wrapping around; the shown gun spins.</summary>
+	/// <summary>Space shows the next gun at the target, wrapping around; the shown gun spins.</summary>
 	[Fact]
 	public void ShowroomSpaceShowsNextGunAndSpinsIt()
 	{
@@ -318,7 +318,7 @@ public class ShellTests
 		Assert.Equal(before + 20f, guns[0].transform.eulerAngles.y, 0.1f);
 	}
 
-	/// <summary>Job 10: the loading screen starts gameplay, clears capacities, logs and loads with its bar.</summary>
+	/// <summary>The loading screen starts gameplay, clears capacities, logs and loads with its bar.</summary>
 	[Fact]
 	public void LoadingScreenStartsGameplayAndLoadsTheLevel()
 	{
@@ -343,7 +343,7 @@ public class ShellTests
 	}
 
 	/// <summary>
-	/// Job 11: the leaderboard signs in first, then submits the experience points and shows the board.
+	/// The leaderboard signs in first, then submits the experience points and shows the board.
 	/// Runner.Reset drops Social's platform, so the first call signs in even if the stand-in already is.
 	/// </summary>
 	[Fact]
@@ -362,7 +362,7 @@ public class ShellTests
 		Assert.Contains("LEADERBOARD_ID_PLACEHOLDER: Local Player 3400", log);
 	}
 
-	/// <summary>Job 12: the FPS counter shows every 0.5 s; the animator runs only while its renderer is seen.</summary>
+	/// <summary>The FPS counter shows every 0.5 s; the animator runs only while its renderer is seen.</summary>
 	[Fact]
 	public void FpsCounterShowsAndAnimatorFollowsVisibility()
 	{
