@@ -43,20 +43,20 @@ public class EnemySelfCreator : MonoBehaviour{
 	}
 
 
-	public GameObject instantiateEnemy(GameObject Position)
+	public GameObject instantiateEnemy(GameObject marker)
 	{
-		if (!Position)
+		if (!marker)
 			return null;
 		// This moves the marker itself to the spawn height before instantiating at its position.
-		Position.transform.position= new Vector3(Position.transform.position.x,
+		marker.transform.position= new Vector3(marker.transform.position.x,
         	                             		 position,
-			                                 Position.transform.position.z);
+			                                 marker.transform.position.z);
 		string characterString = dinosaurName.ToString();
 		// The prefab must sit in a Resources folder under the exact name of the enum value.
-		GameObject enemyP = (GameObject)Instantiate(Resources.Load(characterString),Position.transform.position,Position.transform.rotation);
-		enemyController = enemyP.GetComponent<EnemyController>();
-		enemyP.GetComponent<EnemyController>().State=StartingStance;
-		enemyP.GetComponent<EnemyController>().name=dinosaurName;
-		return enemyP;
+		GameObject enemy = (GameObject)Instantiate(Resources.Load(characterString),marker.transform.position,marker.transform.rotation);
+		enemyController = enemy.GetComponent<EnemyController>();
+		enemy.GetComponent<EnemyController>().State=StartingStance;
+		enemy.GetComponent<EnemyController>().name=dinosaurName;
+		return enemy;
 	}
 }
