@@ -222,7 +222,7 @@ public class EnemyTests {
 		Assert.InRange(escaper.transform.position.z, -54f, -50f);
 	}
 
-	/// <summary>Rule: setDamage by mission (9 uses 2.5, 10 uses 3, 20 uses 2); outside mission 1 a strike costs the full damage.</summary>
+	/// <summary>setDamage by mission (9 uses 2.5, 10 uses 3, 20 uses 2); outside mission 1 a strike costs the full damage.</summary>
 	[Fact]
 	public void DamageFollowsMissionNumber()
 	{
@@ -240,7 +240,7 @@ public class EnemyTests {
 		Assert.Equal(88, PlayerHealth());
 	}
 
-	/// <summary>Rule: health by type plus 30 per mission, the boss's 2% per mission, and the auto-fire factor.</summary>
+	/// <summary>Health by type plus 30 per mission, the boss's 2% per mission, and the auto-fire factor.</summary>
 	[Fact]
 	public void HealthFollowsTypeMissionAndAutoFire()
 	{
@@ -258,7 +258,7 @@ public class EnemyTests {
 		Assert.Equal(495, tough.health.MAX_HEALTH);
 	}
 
-	/// <summary>Rule: on the last bullet an enemy strikes no more.</summary>
+	/// <summary>On the last bullet an enemy strikes no more.</summary>
 	[Fact]
 	public void LastBulletStopsStrikes()
 	{
@@ -270,7 +270,7 @@ public class EnemyTests {
 		Assert.Equal(96, PlayerHealth());
 	}
 
-	/// <summary>Rules: explosion damage over 1000 on a boss is capped at 800; a leg shot gives a boss no crawl.</summary>
+	/// <summary>Explosion damage over 1000 on a boss is capped at 800; a leg shot gives a boss no crawl.</summary>
 	[Fact]
 	public void BossCapsExplosionsAndTakesNoLegShot()
 	{

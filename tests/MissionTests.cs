@@ -233,7 +233,7 @@ public class MissionTests
 		Assert.Equal(GameManager.GameState.LEVELCOMPLETE, State);
 	}
 
-	/// Rule: a level reached by both the kill target and the last bullet's endMission completes and pays once.
+	/// A level reached by both the kill target and the last bullet's endMission completes and pays once.
 	[Fact]
 	public void LevelCompletesOnlyOnce()
 	{
@@ -281,7 +281,7 @@ public class MissionTests
 		Assert.Equal("1/2", MenuManager.Instance.killsLabel.text);
 	}
 
-	/// Rule: DoorManager ignores door ids with no door, so the area's later doors still open.
+	/// DoorManager ignores door ids with no door, so the area's later doors still open.
 	[Fact]
 	public void UnknownDoorIdsAreIgnored()
 	{
@@ -294,7 +294,7 @@ public class MissionTests
 		Assert.Equal(1, Played(GameManager.SoundState.DOOR_OPEN));
 	}
 
-	/// Rule: wander picks are 10 to 80 away and avoid the previous picks, falling back to farther ones; escapes take hidden points over 50 away, not the last two.
+	/// Wander picks are 10 to 80 away and avoid the previous picks, falling back to farther ones; escapes take hidden points over 50 away, not the last two.
 	[Fact]
 	public void DestinationsAvoidPreviousPicks()
 	{

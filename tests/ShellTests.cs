@@ -387,7 +387,7 @@ public class ShellTests
 		Assert.True(zombie.animator.enabled);
 	}
 
-	/// <summary>Rule: a full screen closes the open screens first; a pop-up opens over them.</summary>
+	/// <summary>A full screen closes the open screens first; a pop-up opens over them.</summary>
 	[Fact]
 	public void FullScreensCloseOpenScreensPopUpsDoNot()
 	{
@@ -401,7 +401,7 @@ public class ShellTests
 		Assert.NotNull(Open("StoreScreen"));
 	}
 
-	/// <summary>Rule: with sound off, or for NONE, nothing plays.</summary>
+	/// <summary>With sound off, or for NONE, nothing plays.</summary>
 	[Fact]
 	public void NothingPlaysWithSoundOffOrForNone()
 	{
